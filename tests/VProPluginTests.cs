@@ -66,8 +66,8 @@ namespace Intel.Unite.vProCheck.Tests
         [Fact]
         public void UnreadableTableFileThrows()
         {
-            // A matching table cut short: its formatted bytes run past the end of the file.
-            Assert.Throws<SmBiosDataMissingException>(() => IsValidSku(Table()[..40]));
+            var smbios = new SmBiosManager(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+            Assert.Throws<SmBiosDataMissingException>(() => new VProPlugin(new CoreRuntimeContext()).IsValidSku(smbios));
         }
     }
 }
